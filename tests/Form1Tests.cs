@@ -7,6 +7,12 @@ namespace wp.Tests
     {
         private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 
+        private static readonly string[] F15 =
+        {
+            "keybd_event vk=0x7F scan=0x00 flags=0x0000",
+            "keybd_event vk=0x7F scan=0x00 flags=0x0002",
+        };
+
         private static Form1 ShowForm()
         {
             var form = new Form1();
@@ -24,6 +30,18 @@ namespace wp.Tests
             return (NotifyIcon)typeof(Form1).GetField("notifyIcon", Private)!.GetValue(form)!;
         }
 
+        private static string LogKeyEvents()
+        {
+            var log = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("STUB_LOG", log);
+            return log;
+        }
+
+        private static System.Windows.Forms.Timer AntiIdleTimer(Form1 form)
+        {
+            return (System.Windows.Forms.Timer)typeof(Form1).GetField("antiIdleTimer", Private)!.GetValue(form)!;
+        }
+
         [Fact]
         public void StartOpensWindowWithTitleStatusAndButtons()
         {
@@ -37,6 +55,57 @@ namespace wp.Tests
             Assert.Equal("Do lišty", form.Controls["minimizeButton"].Text);
             Assert.Equal("Info", form.Controls["infoButton"].Text);
             Assert.Equal("A", form.Controls["siteButton"].Text);
+        }
+
+        [Fact]
+        public void StartProtectionPressesF15AtOnce()
+        {
+            using var form = ShowForm();
+            var log = LogKeyEvents();
+
+            Click(form, "startButton");
+
+            Assert.Equal("Nyní jste chráněni před odhlášením", form.Controls["statusLabel"].Text);
+            Assert.Equal("Zastavit ochranu", form.Controls["startButton"].Text);
+            Assert.Equal(F15, File.ReadAllLines(log));
+        }
+
+        [Fact]
+        public void StopProtectionStopsTimerAndKeyEvents()
+        {
+            using var form = ShowForm();
+            var log = LogKeyEvents();
+            Click(form, "startButton");
+
+            Click(form, "startButton");
+
+            Assert.False(AntiIdleTimer(form).Enabled);
+            Assert.Equal("Ochrana není aktivní", form.Controls["statusLabel"].Text);
+            Assert.Equal("Spustit ochranu", form.Controls["startButton"].Text);
+            Assert.Equal(F15, File.ReadAllLines(log));
+        }
+
+        [Fact]
+        public void TimerTickPressesF15OnlyWhileProtectionRuns()
+        {
+            using var form = ShowForm();
+            var log = LogKeyEvents();
+            var timer = AntiIdleTimer(form);
+            Click(form, "startButton");
+
+            timer.Interval = 20;
+            var deadline = DateTime.Now.AddSeconds(5);
+            while (File.ReadAllLines(log).Length < 4 && DateTime.Now < deadline)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.Equal(F15.Concat(F15), File.ReadAllLines(log).Take(4));
+
+            Click(form, "startButton");
+            var afterStop = File.ReadAllLines(log);
+            typeof(Form1).GetMethod("AntiIdleTimer_Tick", Private)!.Invoke(form, new object[] { timer, EventArgs.Empty });
+            Assert.Equal(afterStop, File.ReadAllLines(log));
         }
 
         [Fact]
