@@ -9,8 +9,8 @@ namespace wp.Tests
 
         private static readonly string[] F15 =
         {
-            "keybd_event vk=0x7F scan=0x00 flags=0x0000",
-            "keybd_event vk=0x7F scan=0x00 flags=0x0002",
+            "keybd_event vk=0x7E scan=0x00 flags=0x0000",
+            "keybd_event vk=0x7E scan=0x00 flags=0x0002",
         };
 
         private static Form1 ShowForm()
