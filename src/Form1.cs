@@ -147,8 +147,8 @@ namespace wp
 
         private static void SendF15()
         {
-            keybd_event(0x7E, 0x00, 0x0000, 0);
-            keybd_event(0x7E, 0x00, 0x0002, 0);
+            keybd_event((byte)Keys.F15, 0x00, 0x0000, 0);
+            keybd_event((byte)Keys.F15, 0x00, 0x0002, 0);
         }
 
         protected override void Dispose(bool disposing)
